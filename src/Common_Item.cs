@@ -44,15 +44,27 @@ public class Common_Item : MonoBehaviour,IClickable,IUpdate {
 	}
 	//拖动
 	public virtual void FollowMouse(){
-		
+		transform.position = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
 	}
 	//抬起
 	public virtual void TouchUp(){
-		
+		state = State.back;
 	}
 	//抬起时，命中物体
 	public virtual void TouchUpOnHit(){
 		
+	}
+	//触发器进入，命中mask中的物体
+	public virtual void OnHitEnter(Collider2D other){
+		if((mask & (1 << other.gameObject.layer)) != 0){
+			objHit = other.gameObject;
+		}
+	}
+	//触发器离开
+	public virtual void OnHitExit(Collider2D other){
+		if(other.gameObject == objHit){
+			objHit = null;
+		}
 	}
 	#endregion
 
@@ -86,7 +98,13 @@ public class Common_Item : MonoBehaviour,IClickable,IUpdate {
 	}
 	//触屏状态更新
 	public virtual void UpdateTouch(){
-		
+		FollowMouse();
+		if(Input.GetMouseButtonUp(0)){
+			TouchUp();
+			if(objHit != null){
+				TouchUpOnHit();
+			}
+		}
 	}
 	//返回原位
 	public virtual void UpdateBack(){

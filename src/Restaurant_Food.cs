@@ -46,10 +46,11 @@ public class Restaurant_Food : MonoBehaviour
             objControllers[controlIndex].SetActive(true);
         }
         Debug.Log(count);
-        // Once every piece is eaten, payment is requested and this plate removed.
+        // Once every piece is eaten, the food is marked, the coins are given and this plate removed.
         if (count <= 0)
         {
-            MyNotificationCenter.GetInstance().PostNotification(new NotifyEvent("Give_Money", gameObject));
+            MyNotificationCenter.GetInstance().PostNotification(new NotifyEvent("Food_Mark", gameObject));
+            MyNotificationCenter.GetInstance().PostNotification(new NotifyEvent("Give_Gold", gameObject));
             DestroyObject(gameObject);
         }
     }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks an item that takes touches.
+/// </summary>
+public interface IClickable
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks an item updated by state.
+/// </summary>
+public interface IUpdate
+{
+}
