@@ -196,14 +196,13 @@ namespace UnityEngine
 
         static GameObject Clone(GameObject src, Dictionary<Object, Object> map)
         {
-            var dst = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeSelfValue = src.activeSelfValue };
+            var dst = new GameObject(src.name, src.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]) { tag = src.tag, layer = src.layer, activeSelfValue = src.activeSelfValue };
             map[src] = dst;
             map[src.transform] = dst.transform;
             foreach (var c in src.components.Skip(1))
             {
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
                 copy.gameObject = dst;
-                copy.name = c.name;
                 dst.components.Add(copy);
                 map[c] = copy;
             }
@@ -271,6 +270,7 @@ namespace UnityEngine
         }
 
         public static GameObject Find(string name) => Engine.Live().FirstOrDefault(g => g.name == name);
+        public static List<T> All<T>() => Engine.SceneComponents().OfType<T>().ToList();
 
         public static void Reset()
         {

@@ -12,7 +12,8 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name;
+        string nameValue;
+        public virtual string name { get => nameValue; set => nameValue = value; }
         internal bool destroyed;
 
         internal static bool IsNull(Object o) => o is null || o.destroyed;
@@ -88,6 +89,7 @@ namespace UnityEngine
     public class Component : Object
     {
         [NonSerialized] public GameObject gameObject;
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();

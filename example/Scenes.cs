@@ -1,0 +1,211 @@
+// The scenes a Unity scene file would hold, built in code: only the objects and fields the scripts
+// read, with the animations' lengths, the animators' clip events and the buttons' persistent calls.
+using System;
+using System.Linq;
+using System.Reflection;
+using DragonBones;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    public static readonly string[] Roles = { "小明", "小红", "老爷爷" };
+
+    /// <summary>Every dish's phases: the scene of each step, in order.</summary>
+    public static readonly (string dish, string[] scenes)[] Dishes =
+    {
+        ("饺子", new[] { "切菜", "包饺子", "煎", "摆盘" }),
+        ("烤菠萝", new[] { "切苹果", "烤", "摆盘" }),
+        ("汉堡", new[] { "绞肉", "铁板", "汉堡" }),
+        ("苹果派", new[] { "剥皮", "剁碎", "豆沙", "苹果派" }),
+    };
+
+    public static void Register()
+    {
+        Host.AddScene("标题", Title);
+        Host.AddScene("餐桌", Table);
+    }
+
+    // ---- helpers ----
+
+    static GameObject Obj(string name, Vector3 pos = default, Transform parent = null, params Type[] types)
+    {
+        var o = new GameObject(name, types);
+        if (parent != null) o.transform.parent = parent;
+        o.transform.position = pos;
+        return o;
+    }
+
+    static T Add<T>(GameObject o) where T : Component => o.AddComponent<T>();
+
+    static GameObject Hidden(GameObject o) { o.SetActive(false); return o; }
+
+    /// <summary>A private [SerializeField] field, set as a scene file sets it.</summary>
+    static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+
+    static BoxCollider2D Box(GameObject o, float w, float h, bool trigger = false)
+    {
+        var box = Add<BoxCollider2D>(o);
+        box.size = new Vector2(w, h);
+        box.isTrigger = trigger;
+        return box;
+    }
+
+    static UnityEngine.Sprite Art(string name, int w = 100, int h = 100) =>
+        UnityEngine.Sprite.Create(new Texture2D(w, h) { name = name }, new Rect(0, 0, w, h), new Vector2(0.5f, 0.5f));
+
+    static SpriteRenderer Sprite(GameObject o, string art, int order = 0)
+    {
+        var sr = Add<SpriteRenderer>(o);
+        sr.sprite = Art(art);
+        sr.sortingOrder = order;
+        return sr;
+    }
+
+    static UnityArmatureComponent Armature(GameObject o, params (string name, float seconds)[] animations)
+    {
+        var bone = Add<UnityArmatureComponent>(o);
+        foreach (var a in animations) bone.Define(a.name, a.seconds);
+        return bone;
+    }
+
+    /// <summary>A button whose onClick calls target.method(arg), as saved in a scene.</summary>
+    static Button Button(string name, Transform parent, UnityEngine.Object target, string method, object arg = null, Vector3 pos = default)
+    {
+        var button = Add<Button>(Obj(name, pos, parent, typeof(RectTransform), typeof(Image)));
+        button.onClick.AddPersistentListener(target, method, arg);
+        return button;
+    }
+
+    /// <summary>Makes the object a draggable item's touch: its collider and the Common_Touch that feeds the item.</summary>
+    static T Touch<T>(T item, GameObject objTouch, float w, float h) where T : Common_Item
+    {
+        item.objTouch = objTouch;
+        if (objTouch.GetComponent<BoxCollider2D>() == null) Box(objTouch, w, h);
+        Add<Common_Touch>(objTouch).item = item;
+        return item;
+    }
+
+    /// <summary>What every scene holds: camera, event system, hints, the GameManager and the GameUI.</summary>
+    static void Common()
+    {
+        Obj("Main Camera", new Vector3(0, 0, -10), null, typeof(Camera)).tag = "MainCamera";
+        Obj("EventSystem", default, null, typeof(EventSystem), typeof(StandaloneInputModule));
+
+        var tips = Add<Tips_Touch>(Obj("Tips_Touch"));
+        GameObject Hint(string name) { var o = Obj(name, default, tips.transform); Sprite(o, name, 20); return Hidden(o); }
+        tips.objFinger = Hint("手指提示");
+        tips.objClick = Hint("点击提示");
+        tips.objArrow = Hint("箭头提示");
+        tips.objHoldPress = Hint("长按提示");
+
+        var gm = Add<GameManager>(Obj("GameManager"));
+        gm.ps = Add<ParticleSystem>(Obj("闪亮", default, gm.transform));
+        gm.bone = Armature(Hidden(Obj("过场动画", default, gm.transform)), Dishes.SelectMany(d => d.scenes).Distinct().Select(s => (s, 2f)).ToArray());
+        gm.objGo = Hidden(Obj("过场", default, gm.transform));
+        Button("进入", gm.objGo.transform, gm, "EnterCurPhaseScene", null, new Vector3(0, -3));
+        gm.phaseData = Dishes.Select(d => new DishPhaseData
+        {
+            dishName = d.dish,
+            phaseData = d.scenes.Select(s => new PhaseData { sceneName = s, animationName = s }).ToArray(),
+        }).ToArray();
+
+        var ui = Add<GameUI>(Obj("GameUI", default, null, typeof(RectTransform)));
+        ui.objPauseButton = Button("暂停", ui.transform, ui, "Pause", null, new Vector3(8, 4.5f)).gameObject;
+        ui.objUI = Hidden(Obj("暂停菜单", default, ui.transform, typeof(RectTransform)));
+        Set(ui, "_img", Add<Image>(Obj("暂停标题", new Vector3(0, 2), ui.objUI.transform, typeof(RectTransform))));
+        Button("继续", ui.objUI.transform, ui, "Continue");
+        Button("重玩", ui.objUI.transform, ui, "Replay");
+        Button("返回", ui.objUI.transform, ui, "Return", "标题");
+    }
+
+    // ---- the title and the table ----
+
+    static void Title()
+    {
+        Common();
+        var creator = Add<Title_RoleCreator>(Obj("角色生成器"));
+        creator.prefRoles = Roles.Select(name =>
+        {
+            var o = Host.Prefab(Obj(name, new Vector3(0, -2)));
+            Box(o, 2, 3);
+            var role = Add<Title_Role>(o);
+            role.roleName = name;
+            role.objTouch = o;
+            role.destPos = new Vector2(0, -1);
+            role.baseCreatePos = new Vector2(10, -2);
+            role.boneWalkSide = Armature(Obj("侧走", default, o.transform), ("Walk", 1f));
+            role.boneWalkBack = Armature(Obj("背走", default, o.transform), ("Walk", 1.5f));
+            return o;
+        }).ToArray();
+        var start = Button("开始", null, creator, "StartCreateRole");
+        start.onClick.AddPersistentListener(start.gameObject, "SetActive", false);
+        foreach (var x in new[] { -12.5f, 12.5f })
+        {
+            var edge = Obj(x < 0 ? "左禁区" : "右禁区", new Vector3(x, 0));
+            edge.tag = "禁区";
+            Box(edge, 1, 20, true);
+        }
+    }
+
+    static void Table()
+    {
+        Common();
+        var creator = Add<Restaurant_Creator>(Obj("Restaurant_Creator"));
+        creator.roleData = Roles.Select(name =>
+        {
+            var o = Host.Prefab(Obj(name, new Vector3(0, 1)));
+            var role = Add<Restaurant_Role>(o);
+            role.objIcon = Obj("点菜图标", new Vector3(1.5f, 3), o.transform);
+            Touch(role, o, 2, 3);
+            return new RoleData { roleName = name, prefObj = o };
+        }).ToArray();
+        creator.foodData = Dishes.Select(d =>
+        {
+            var o = Host.Prefab(Obj(d.dish + "餐", new Vector3(0, -3)));
+            var food = Add<Restaurant_Food>(o);
+            food.objFoods = new GameObject[3];
+            food.objControllers = new GameObject[3];
+            for (int i = 0; i < 3; i++)
+            {
+                var pos = new Vector3(2 * i - 2, -3);
+                Sprite(food.objFoods[i] = Obj(d.dish + (i + 1), pos, o.transform), d.dish);
+                var eat = food.objControllers[i] = Obj("吃" + (i + 1), pos, o.transform);
+                if (i > 0) Hidden(eat);
+                var touch = Touch(Add<Roast_Touch>(eat), eat, 1.5f, 1.5f);
+                touch.touchPhaseData = new[] { new TouchPhaseData { type = MoveType.up, length = 2, notifyEventType = "Enter_Mouth", touchPos = pos } };
+                touch.finishedNotifyEventType = "Eat_Over";
+            }
+            return new FoodData { dishName = d.dish, prefObj = o };
+        }).ToArray();
+
+        var menuObj = Obj("菜单", default, null, typeof(RectTransform));
+        var line = Add<Plating_Line>(menuObj);
+        line.showEventType = "Show_Menu";
+        line.closeEventType = "Wait_Order";
+        var menu = Add<Restaurant_Menu>(menuObj);
+        for (int i = 0; i < Dishes.Length; i++) Button(Dishes[i].dish, menuObj.transform, menu, "SelectDish", Dishes[i].dish, new Vector3(3 * i - 4.5f, 0));
+        Button("寿司", menuObj.transform, menu, "Page2SelectDish", "寿司", new Vector3(0, -2));
+        var pageTwo = Hidden(Obj("第二页", default, menuObj.transform, typeof(RectTransform)));
+        Set(menu, "_goPageTwo", pageTwo);
+        Button("关闭", pageTwo.transform, menu, "ClosePageTwoDialog");
+
+        var gold = Add<Gold_Manager>(Obj("Gold_Manager"));
+        gold.textGold = Add<Text>(Obj("金币数", new Vector3(-7, 4.5f), null, typeof(RectTransform)));
+        gold.postNotifyEvent = "Get_Gold";
+
+        var mark = Add<Restaurant_Mark>(Obj("Restaurant_Mark"));
+        mark.goldPos = new Vector2(-1, 2);
+        var coin = Host.Prefab(Obj("金币", default, null, typeof(RectTransform), typeof(Image)));
+        var coinButton = Add<Button>(coin);
+        coinButton.onClick.AddPersistentListener(gold, "AddGold", 1);
+        coinButton.onClick.AddPersistentListener(coin, "SetActive", false);
+        mark.prefGold = coin;
+
+        var end = Add<GameEnd>(Obj("GameEnd"));
+        end.bone = Armature(Hidden(Obj("吃完动画", default, end.transform)), Dishes.Select(d => (d.dish, 2f)).ToArray());
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>Plays a scene the way the example does: frames of 1/30 s and the pointer in world points.</summary>
+public static class Play
+{
+    public static void Scene(string name)
+    {
+        Host.Reset();
+        MyNotificationCenter.GetInstance().RemoveAllObservers();
+        Random.InitState(1);
+        Scenes.Register();
+        Host.LoadScene(name);
+        Host.Frame();
+    }
+
+    public static void Wait(float seconds)
+    {
+        for (int i = 0; i < System.Math.Ceiling(seconds * 30 - 0.001); i++) Host.Frame();
+    }
+
+    public static void Tap(Vector2 at)
+    {
+        Host.Press(at);
+        Host.Frame();
+        Host.Release();
+        Host.Frame();
+    }
+
+    public static void Drag(Vector2 from, Vector2 to, int steps = 10)
+    {
+        Host.Press(from);
+        Host.Frame();
+        for (int i = 1; i <= steps; i++)
+        {
+            Host.Move(from + (to - from) * ((float)i / steps));
+            Host.Frame();
+        }
+        Host.Release();
+        Host.Frame();
+    }
+
+    public static GameData Data => Singleton<DataManager>.Instance.GetGameData();
+
+    public static void Post(string type) => MyNotificationCenter.GetInstance().PostNotification(new NotifyEvent(type, null));
+}
