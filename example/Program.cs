@@ -1,5 +1,5 @@
 // The host: plays the engine's part. It registers the scenes, loads the one named by the first
-// argument (the title by default) and reads commands from standard input, one a line, each then
+// argument (the title by default; a second argument selects the dish being cooked) and reads commands from standard input, one a line, each then
 // running at least one frame of 1/30 s.
 using System;
 using System.Globalization;
@@ -16,6 +16,7 @@ public static class Program
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
         Scenes.Register();
+        if (args.Length > 1) Scenes.Cooking(args[1], args[0]);
         Host.LoadScene(args.Length > 0 ? args[0] : "标题");
         Host.Frame(FrameTime);
         Vector2 pointer = Vector2.zero;

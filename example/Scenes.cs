@@ -26,6 +26,18 @@ public static class Scenes
     {
         Host.AddScene("标题", Title);
         Host.AddScene("餐桌", Table);
+        Host.AddScene("切菜", Cut);
+        Host.AddScene("剥皮", Peel);
+        Host.AddScene("切苹果", CutApple);
+        Host.AddScene("剁碎", Chop);
+    }
+
+    /// <summary>The game's data as the table leaves it when it loads this step of the dish.</summary>
+    public static void Cooking(string dish, string scene)
+    {
+        Singleton<DataManager>.Instance.SaveSelectDish(dish);
+        var phases = Dishes.FirstOrDefault(d => d.dish == dish).scenes ?? new string[0];
+        Singleton<DataManager>.Instance.GetDishData(dish).curPhase = Array.IndexOf(phases, scene) + 1;
     }
 
     // ---- helpers ----
@@ -207,5 +219,116 @@ public static class Scenes
 
         var end = Add<GameEnd>(Obj("GameEnd"));
         end.bone = Armature(Hidden(Obj("吃完动画", default, end.transform)), Dishes.Select(d => (d.dish, 2f)).ToArray());
+    }
+
+    // ---- cutting, peeling and chopping ----
+
+    /// <summary>A piece's animator, on a direct child: its Appear and Disappear clip events.</summary>
+    static Animator PieceAnimator<T>(GameObject piece) where T : Component
+    {
+        var o = Obj("动画", default, piece.transform);
+        Add<T>(o);
+        var animator = Add<Animator>(o);
+        animator.AddEvent("state", 0, "Appear", 0.5f);
+        animator.AddEvent("state", 1, "Disappear", 0.5f);
+        return animator;
+    }
+
+    static CutPhaseData Phase(CutType type, CutDirection direction, Vector2 knifePos, float range, float length) =>
+        new CutPhaseData { cutType = type, cutDirection = direction, knifePos = knifePos, cutRange = range, cutLength = length };
+
+    /// <summary>A piece cut by CutFood: the knife for fromTo phases, the peeler the food drags for peel phases.</summary>
+    static GameObject CutPiece(string name, string postEvent, bool isSave, params CutPhaseData[] phases)
+    {
+        var o = Host.Prefab(Obj(name));
+        o.tag = name;
+        var cut = Add<CutFood>(o);
+        cut.disappearNotifyEvent = "CUT_FOOD_DISAPPEAR";
+        cut.postNotifyEvent = postEvent;
+        cut.isSave = isSave;
+        cut.animator = PieceAnimator<CutFoodAnimatorControl>(o);
+        var food = Obj("食材", default, o.transform);
+        Box(food, 4, 3);
+        cut.food = Armature(food);
+        var knife = Hidden(Obj("刀", default, o.transform));
+        Box(knife, 1, 3);
+        var peeler = Hidden(Obj("削皮刀", default, o.transform));
+        for (int i = 0; i < phases.Length; i++)
+        {
+            phases[i].objWith = phases[i].cutType == CutType.fromTo ? knife : peeler;
+            phases[i].cutAnimationName = "切" + i;
+            phases[i].cutOverAnimationName = "切完" + i;
+            cut.food.Define("切" + i, 1).Define("切完" + i, 0.5f);
+        }
+        cut.cutPhaseData = phases;
+        return o;
+    }
+
+    static void Cut()
+    {
+        Common();
+        Add<CutFoodData>(Obj("CutFoodData")).cutFoodPhaseData = new[]
+        {
+            new CutFoodPhaseData
+            {
+                dishName = "饺子",
+                prefObject = new[]
+                {
+                    CutPiece("白菜", "CUT_FOOD_FINISHED", true,
+                        Phase(CutType.fromTo, CutDirection.down, new Vector2(0, 2), 3, 2),
+                        Phase(CutType.peel, CutDirection.right, new Vector2(-1, 0), 3, 2)),
+                    CutPiece("葱", "CUT_FOOD_FINISHED", false, Phase(CutType.fromTo, CutDirection.upDown, new Vector2(0, 2), 1.5f, 4)),
+                },
+            },
+        };
+    }
+
+    static void Peel()
+    {
+        Common();
+        GameObject Piece(string name)
+        {
+            var o = Host.Prefab(Obj(name));
+            o.tag = name;
+            var peel = Add<PeelFood>(o);
+            peel.disappearNotifyEvent = "CUT_FOOD_DISAPPEAR";
+            peel.postNotifyEvent = "CUT_FOOD_FINISHED";
+            peel.isSave = true;
+            peel.animator = PieceAnimator<PeelFood_Animator>(o);
+            Sprite(Obj("食材", default, o.transform), name);
+            var fog = Obj("雾", default, o.transform);
+            Sprite(fog, "雾", 5);
+            var rub = Touch(Add<Roast_Touch>(fog), fog, 4, 3);
+            rub.touchPhaseData = new[] { new TouchPhaseData { type = MoveType.down, length = 3, notifyEventType = "FOG_REMOVE", touchPos = new Vector2(0, 1) } };
+            return o;
+        }
+        Add<CutFoodData>(Obj("CutFoodData")).cutFoodPhaseData = new[]
+        {
+            new CutFoodPhaseData { dishName = "苹果派", prefObject = new[] { Piece("苹果"), Piece("梨") } },
+        };
+    }
+
+    static void CutApple()
+    {
+        Common();
+        Add<CutApple_Creator>(Obj("CutApple_Creator"));
+        Add<CutApple_Apple>(Obj("苹果")).prefApples = new[] { "红苹果", "青苹果" }
+            .Select(name => CutPiece(name, "GAME_FINISHED", false, Phase(CutType.fromTo, CutDirection.down, new Vector2(0, 2), 3, 2))).ToArray();
+    }
+
+    static void Chop()
+    {
+        Common();
+        var board = Obj("砧板", new Vector3(0, -1));
+        var chop = Touch(Add<FoodMake_CutFood>(board), board, 6, 4);
+        chop.boneFood = Armature(Obj("肉馅", default, board.transform), ("剁1", 0.3f), ("剁2", 0.3f));
+        chop.boneKnife = Armature(Obj("菜刀", new Vector3(2, 1), board.transform), ("挥刀", 0.3f));
+        chop.cutFoodPhases = new[] { "剁1", "剁2" }.Select(name => new CutFoodPhase
+        {
+            foodAnimationName = name,
+            knifeAnimationName = "挥刀",
+            cutTimes = 3,
+            effect = Add<ParticleSystem>(Obj("碎屑" + name, default, board.transform)),
+        }).ToArray();
     }
 }

@@ -3,12 +3,14 @@ using UnityEngine;
 /// <summary>Plays a scene the way the example does: frames of 1/30 s and the pointer in world points.</summary>
 public static class Play
 {
-    public static void Scene(string name)
+    /// <summary>Loads the scene as the example does; with a dish, as the table leaves it for this step.</summary>
+    public static void Scene(string name, string dish = null)
     {
         Host.Reset();
         MyNotificationCenter.GetInstance().RemoveAllObservers();
         Random.InitState(1);
         Scenes.Register();
+        if (dish != null) Scenes.Cooking(dish, name);
         Host.LoadScene(name);
         Host.Frame();
     }
@@ -40,6 +42,14 @@ public static class Play
     }
 
     public static GameData Data => Singleton<DataManager>.Instance.GetGameData();
+
+    /// <summary>Counts the posts of an event from now on.</summary>
+    public static System.Func<int> Count(string type)
+    {
+        int count = 0;
+        MyNotificationCenter.GetInstance().RegisterObserver(type, e => count++);
+        return () => count;
+    }
 
     public static void Post(string type) => MyNotificationCenter.GetInstance().PostNotification(new NotifyEvent(type, null));
 }

@@ -22,7 +22,6 @@ public class TableTests
     public void TheRoleOrdersADishAndItsFirstPhaseLoads()
     {
         AtTable(GameState.onTitle, dish: null);
-        Host.AddScene("切菜", () => { });
         Assert.True(Host.Find("点菜图标").activeInHierarchy);
         Assert.False(Host.Find("菜单").activeSelf);
 
