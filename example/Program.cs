@@ -26,6 +26,7 @@ public static class Program
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || words[0].StartsWith("#")) continue;
             Console.WriteLine("> " + line.Trim());
+            string name = string.Join(" ", words.Skip(1));
             float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
             switch (words[0])
             {
@@ -50,13 +51,13 @@ public static class Program
                     for (int i = 1; i < Math.Ceiling(Number(1) / FrameTime - 1e-3); i++) Host.Frame(FrameTime);
                     break;
                 case "click":
-                    if (!Host.Click(words[1])) Console.WriteLine("nothing to click: " + words[1]);
+                    if (!Host.Click(name)) Console.WriteLine("nothing to click: " + name);
                     break;
                 case "scene":
-                    Host.LoadScene(words[1]);
+                    Host.LoadScene(name);
                     break;
                 case "show":
-                    Console.WriteLine(Show(words[1]));
+                    Console.WriteLine(Show(name));
                     break;
                 default:
                     Console.WriteLine("unknown command: " + words[0]);

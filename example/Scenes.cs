@@ -30,6 +30,7 @@ public static class Scenes
         Host.AddScene("剥皮", Peel);
         Host.AddScene("切苹果", CutApple);
         Host.AddScene("剁碎", Chop);
+        Host.AddScene("包饺子", Dumpling);
     }
 
     /// <summary>The game's data as the table leaves it when it loads this step of the dish.</summary>
@@ -329,6 +330,43 @@ public static class Scenes
             knifeAnimationName = "挥刀",
             cutTimes = 3,
             effect = Add<ParticleSystem>(Obj("碎屑" + name, default, board.transform)),
+        }).ToArray();
+    }
+
+    // ---- sauce and dumplings ----
+
+    static void Dumpling()
+    {
+        Common();
+        var pan = Obj("锅", new Vector3(0, -2));
+        Add<Soy_Pan>(pan);
+        Box(pan, 4, 2, true);
+        pan.layer = 8;
+
+        var soy = Add<FoodMake_AddSoy>(Obj("酱料", new Vector3(0, 2)));
+        soy.bone = Armature(soy.gameObject, ("倒酱油", 1), ("倒醋", 1), ("Idle", 1));
+        soy.phaseData = new[] { ("酱油", "倒酱油"), ("醋", "倒醋") }.Select(p =>
+        {
+            var bottle = Host.Prefab(Obj(p.Item1, new Vector3(5, -2)));
+            var item = Touch(Add<Soy_Item>(bottle), bottle, 1.5f, 2);
+            item.mask = 1 << 8;
+            item.offset = new Vector2(0, 1.5f);
+            item.touchUpOnHitNotifyEvent = "ADD_SOY";
+            return new AddSoyPhaseData { prefSoy = bottle, animationName = p.Item2 };
+        }).ToArray();
+
+        var dumpling = Add<FoodMake_MakeDumpling>(Obj("饺子", new Vector3(0, 1)));
+        dumpling.listenEventType = "ADD_SOY_COMPLETED";
+        dumpling.postEventType = "GAME_FINISHED";
+        dumpling.maxCharge = 2;
+        dumpling.boneFood = Armature(dumpling.gameObject, ("捏1", 1), ("捏2", 1), ("Complete", 1));
+        dumpling.objMakePos = Hidden(Obj("捏点", default, dumpling.transform));
+        dumpling.phaseData = new[] { -1.5f, 1.5f }.Select((x, i) =>
+        {
+            var point = Obj("捏点" + (i + 1), new Vector3(x, 1), dumpling.objMakePos.transform);
+            Box(point, 1, 1);
+            Add<Common_Touch>(point).item = dumpling;
+            return new MakeDumplingPhaseData { objTouch = point, animationName = "捏" + (i + 1) };
         }).ToArray();
     }
 }

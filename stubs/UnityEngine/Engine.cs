@@ -210,7 +210,7 @@ namespace UnityEngine
             return dst;
         }
 
-        static bool Serialized(FieldInfo f) => !f.IsStatic && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
+        static bool Serialized(FieldInfo f) => !f.IsStatic && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
 
         static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
         {
