@@ -76,6 +76,7 @@ public static class Program
         var sprite = o.GetComponent<SpriteRenderer>()?.sprite ?? o.GetComponent<Image>()?.sprite;
         if (sprite != null) text += ", sprite " + sprite.name;
         if (o.GetComponent<Text>() is Text t) text += ", text \"" + t.text + "\"";
+        if (o.GetComponent<ParticleSystem>() is ParticleSystem ps) text += ps.isPlaying ? ", playing" : ", stopped";
         if (o.GetComponent<Toggle>() is Toggle toggle) text += ", toggle " + (toggle.isOn ? "on" : "off");
         if (o.GetComponent<UnityArmatureComponent>()?.animation.lastAnimationState is DragonBones.AnimationState s) text += ", animation " + s.name;
         return text;

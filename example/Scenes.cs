@@ -31,6 +31,7 @@ public static class Scenes
         Host.AddScene("切苹果", CutApple);
         Host.AddScene("剁碎", Chop);
         Host.AddScene("包饺子", Dumpling);
+        Host.AddScene("煎", Fry);
     }
 
     /// <summary>The game's data as the table leaves it when it loads this step of the dish.</summary>
@@ -368,5 +369,66 @@ public static class Scenes
             Add<Common_Touch>(point).item = dumpling;
             return new MakeDumplingPhaseData { objTouch = point, animationName = "捏" + (i + 1) };
         }).ToArray();
+    }
+
+    // ---- frying ----
+
+    static GameObject FryGesture(string name, MoveType type, float length, string panEvent)
+    {
+        var o = Host.Prefab(Obj(name, new Vector3(0, -1)));
+        var touch = Touch(Add<Fry_Touch>(o), o, 4, 2);
+        touch.isTipsFinger = type == MoveType.press;
+        touch.touchPhaseData = new FryTouchPhaseData { type = type, length = length, notifyEventType = panEvent, touchPos = new Vector2(0, -1) };
+        return o;
+    }
+
+    static void Fry()
+    {
+        Common();
+        var pan = Obj("平底锅", new Vector3(0, -1));
+        Add<Fry_Pan>(pan).bone = Armature(pan, ("Idle", 1), ("Cook", 1), ("Move", 1), ("Press", 1), ("Turn", 1));
+        var fire = Obj("火", new Vector3(0, -2.5f));
+        Add<ParticleSystem>(fire);
+        Add<Fry_OpenFire>(fire);
+        var food = Add<Fry_Food>(Obj("煎饺", new Vector3(0, -1)));
+        food.bone = Armature(food.gameObject);
+        food.mr = Add<MeshRenderer>(food.gameObject);
+
+        var progress = Add<Fry_Progress>(Obj("Fry_Progress"));
+        progress.IsFry = true;
+        progress.maxProgress = 10;
+        progress.img = Add<Image>(Obj("进度条", new Vector3(0, 4.5f), null, typeof(RectTransform)));
+        progress.img.sprite = Art("进度条", 400, 40);
+        progress.objTips = Hidden(Obj("提示框", new Vector3(-5, 2), null, typeof(RectTransform)));
+        progress.imgTips = Add<Image>(Obj("提示图", default, progress.objTips.transform, typeof(RectTransform)));
+        FryPhaseData Phase(float at, string tip, int fireSize, GameObject gesture) => new FryPhaseData
+        {
+            obj = Obj("标记" + at, default, progress.img.transform),
+            progress = at,
+            sprite = tip == null ? null : Art(tip),
+            fireSize = fireSize,
+            prefSoy = gesture,
+        };
+        progress.phaseData = new[]
+        {
+            Phase(2, "小火", 2, null),
+            Phase(4, null, 2, FryGesture("翻动", MoveType.up, 2, "Pan_Move")),
+            Phase(6, null, 2, FryGesture("翻面", MoveType.rotateRight, 2.5f, "Pan_Turn")),
+            Phase(8, "中火", 3, FryGesture("压", MoveType.press, 1, "Pan_Press")),
+        };
+
+        var fireProgress = Add<Fry_FireProgress>(Obj("火力", default, null, typeof(RectTransform)));
+        fireProgress.imgs = Enumerable.Range(1, 5).Select(i => Add<Image>(Obj("火苗" + i, new Vector3(7, i - 1), fireProgress.transform, typeof(RectTransform)))).ToArray();
+        Button("加火", fireProgress.transform, fireProgress, "AddFire", null, new Vector3(5.1f, 3.75f));
+        Button("减火", fireProgress.transform, fireProgress, "ReduceFire", null, new Vector3(5.1f, -0.2f));
+        Button("OpenFire", null, progress, "OpenFire", null, new Vector3(-6, -3));
+
+        for (int i = 1; i <= 4; i++)
+        {
+            var o = Obj("生饺子" + i, new Vector3(-7, 4 - i), null, typeof(RectTransform), typeof(Image));
+            var item = Add<CookMeat_Item>(o);
+            item.objDest = pan;
+            Add<Button>(o).onClick.AddPersistentListener(item, "OnClick");
+        }
     }
 }

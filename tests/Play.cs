@@ -28,15 +28,19 @@ public static class Play
         Host.Frame();
     }
 
-    public static void Drag(Vector2 from, Vector2 to, int steps = 10)
+    public static void Drag(Vector2 from, Vector2 to, int steps = 10) => Stroke(steps, from, to);
+
+    /// <summary>Presses at the first point, moves through the others in that many frames each, and releases.</summary>
+    public static void Stroke(int steps, params Vector2[] path)
     {
-        Host.Press(from);
+        Host.Press(path[0]);
         Host.Frame();
-        for (int i = 1; i <= steps; i++)
-        {
-            Host.Move(from + (to - from) * ((float)i / steps));
-            Host.Frame();
-        }
+        for (int p = 1; p < path.Length; p++)
+            for (int i = 1; i <= steps; i++)
+            {
+                Host.Move(path[p - 1] + (path[p] - path[p - 1]) * ((float)i / steps));
+                Host.Frame();
+            }
         Host.Release();
         Host.Frame();
     }
