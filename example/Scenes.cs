@@ -32,6 +32,7 @@ public static class Scenes
         Host.AddScene("剁碎", Chop);
         Host.AddScene("包饺子", Dumpling);
         Host.AddScene("煎", Fry);
+        Host.AddScene("烤", Roast);
     }
 
     /// <summary>The game's data as the table leaves it when it loads this step of the dish.</summary>
@@ -430,5 +431,37 @@ public static class Scenes
             item.objDest = pan;
             Add<Button>(o).onClick.AddPersistentListener(item, "OnClick");
         }
+    }
+
+    // ---- roasting ----
+
+    static void Roast()
+    {
+        Common();
+        var box = Add<RoastBox>(Obj("烤箱", new Vector3(0, 1)));
+        box.spOpen = Art("烤箱开");
+        box.spClose = Art("烤箱关");
+        box.openOrder = 1;
+        box.closeOrder = 10;
+        box.sr = Sprite(box.gameObject, "烤箱开", 1);
+        box.objHand = Hidden(Obj("手", new Vector3(3, 2)));
+        var hand = Touch(Add<Roast_Touch>(box.objHand), box.objHand, 2, 2);
+        hand.touchPhaseData = new[]
+        {
+            new TouchPhaseData { type = MoveType.down, length = 2, notifyEventType = "PUSH_DOOR", touchPos = new Vector2(3, 2) },
+            new TouchPhaseData { type = MoveType.up, length = 2, notifyEventType = "LIFT_DOOR", touchPos = new Vector2(3, 2) },
+        };
+        hand.finishedNotifyEventType = "CLOSE_ROAST_BOX";
+        Button("开关", null, box, "StartRoast", null, new Vector3(6, -3));
+
+        var dish = Obj("烤盘", new Vector3(0, -3));
+        Touch(Add<Roast_Dish>(dish), dish, 3, 1).maxMoveDis = 3;
+        var pineapple = Add<Roast_PineappleBox>(Obj("菠萝", new Vector3(0, -2.5f), dish.transform));
+        pineapple.spNormal = Art("菠萝");
+        pineapple.spRoast = Art("烤菠萝");
+        pineapple.sr = Sprite(pineapple.gameObject, "菠萝", 2);
+
+        var countdown = Add<UI_Countdown>(Obj("倒计时", new Vector3(-6, 3), null, typeof(RectTransform)));
+        countdown.arrow = Obj("指针", new Vector3(-6, 3), countdown.transform, typeof(RectTransform));
     }
 }
