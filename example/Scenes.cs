@@ -33,6 +33,8 @@ public static class Scenes
         Host.AddScene("包饺子", Dumpling);
         Host.AddScene("煎", Fry);
         Host.AddScene("烤", Roast);
+        Host.AddScene("豆沙", Bean);
+        Host.AddScene("绞肉", Mince);
     }
 
     /// <summary>The game's data as the table leaves it when it loads this step of the dish.</summary>
@@ -463,5 +465,49 @@ public static class Scenes
 
         var countdown = Add<UI_Countdown>(Obj("倒计时", new Vector3(-6, 3), null, typeof(RectTransform)));
         countdown.arrow = Obj("指针", new Vector3(-6, 3), countdown.transform, typeof(RectTransform));
+    }
+
+    // ---- bean paste and mincing ----
+
+    static void Bean()
+    {
+        Common();
+        var blenderObj = Obj("搅拌器", new Vector3(0, -1));
+        blenderObj.layer = 9;
+        var blender = Touch(Add<MakeBean_Blender>(blenderObj), blenderObj, 3, 3);
+        blender.bone = Armature(blenderObj, ("Idle1", 1), ("Shake1", 0.5f), ("Shake2", 0.5f), ("Shake3", 0.5f), ("explode", 1));
+        Set(blender, "_tipBone", Armature(Obj("提示动画", new Vector3(0, 2)), ("Press", 1), ("Release", 1), ("Static", 1)));
+        var cover = Host.Prefab(Obj("盖子", new Vector3(4, -2)));
+        Box(cover, 1.5f, 1, true);
+        Touch(Add<MakeBean_BlenderCover>(cover), cover, 1.5f, 1).mask = 1 << 9;
+        blender.prefCover = cover;
+
+        var progress = Add<MakeBean_Progress>(Obj("豆沙进度", new Vector3(0, 4)));
+        progress.sr = Sprite(progress.gameObject, "豆沙进度");
+        progress.sr.sprite = Art("豆沙进度", 300, 30);
+        Add<UI_Charge>(Obj("充电", new Vector3(-6, 0), null, typeof(RectTransform))).img = Add<Image>(Obj("充电条", new Vector3(-6, 0), null, typeof(RectTransform)));
+    }
+
+    static void Mince()
+    {
+        Common();
+        var bowl = Obj("碗", new Vector3(-5, -2));
+        Box(bowl, 2, 1.5f);
+        var bow = Add<MincerBow>(bowl);
+        bow.bowBone = Armature(bowl, ("Idle", 1), ("Pour", 1));
+        bow.pourPos = new Vector2(1, 1);
+        var blender = Obj("搅拌机", new Vector3(2, 0));
+        blender.tag = "搅拌机";
+        Box(blender, 2, 2, true);
+
+        var mincer = Add<Mincer>(Obj("绞肉机", new Vector3(5, 2)));
+        mincer.boneBlender = Armature(blender, ("Blend", 1));
+        mincer.mincerBone = Armature(Obj("摇柄", new Vector3(5, 2), mincer.transform), ("Rotate1", 1));
+        mincer.roundCount = 2;
+
+        var progress = Add<Blender_Progress>(Obj("搅拌进度", new Vector3(0, 4)));
+        progress.sr = Sprite(progress.gameObject, "搅拌进度");
+        progress.sr.sprite = Art("搅拌进度", 300, 30);
+        Button("搅拌", null, progress, "AddProgress", null, new Vector3(6, -3));
     }
 }
