@@ -74,6 +74,7 @@ public static class Program
         if (o == null) return name + ": none";
         var text = o.name + ": " + (o.activeInHierarchy ? "shown" : "hidden") + " at " + (Vector2)o.transform.position;
         var sprite = o.GetComponent<SpriteRenderer>()?.sprite ?? o.GetComponent<Image>()?.sprite;
+        if (o.GetComponent<SpriteRenderer>() is SpriteRenderer renderer && !renderer.enabled) text += ", not drawn";
         if (sprite != null) text += $", sprite {sprite.name} {sprite.rect.width:0}x{sprite.rect.height:0}";
         if (o.GetComponent<Image>() is Image image && image.fillAmount < 1) text += $", filled {image.fillAmount:0.00}";
         if (o.GetComponent<Text>() is Text t) text += ", text \"" + t.text + "\"";

@@ -35,6 +35,10 @@ public static class Scenes
         Host.AddScene("烤", Roast);
         Host.AddScene("豆沙", Bean);
         Host.AddScene("绞肉", Mince);
+        Host.AddScene("苹果派", Pie);
+        Host.AddScene("汉堡", Burger);
+        Host.AddScene("铁板", Iron);
+        Host.AddScene("摆盘", Plating);
     }
 
     /// <summary>The game's data as the table leaves it when it loads this step of the dish.</summary>
@@ -509,5 +513,119 @@ public static class Scenes
         progress.sr = Sprite(progress.gameObject, "搅拌进度");
         progress.sr.sprite = Art("搅拌进度", 300, 30);
         Button("搅拌", null, progress, "AddProgress", null, new Vector3(6, -3));
+    }
+
+    // ---- pie, burger, iron plate and plating ----
+
+    /// <summary>The icon that lights on LIGHT_ICON; its button finishes the game.</summary>
+    static void LightIcon()
+    {
+        var icon = Add<UI_LightIcon>(Obj("UI_LightIcon", default, null, typeof(RectTransform)));
+        icon.objIcon = Hidden(Button("完成", icon.transform, icon, "Finish", null, new Vector3(7, -4)).gameObject);
+    }
+
+    static void Pie()
+    {
+        Common();
+        LightIcon();
+        var crust = Obj("派底", new Vector3(0, -1));
+        var pie = Host.Prefab(Obj("苹果派", new Vector3(0, -1)));
+        var face = Obj("派面", new Vector3(0, -1), pie.transform);
+        var press = Touch(Add<Roast_Touch>(pie), face, 3, 3);
+        press.touchPhaseData = new[] { new TouchPhaseData { type = MoveType.down, length = 0.5f, notifyEventType = "MAKE_PIE_PRESSED", touchPos = new Vector2(0, -1) } };
+        var sweep = Add<MakePie_Sweep>(Obj("刷派", new Vector3(0, -1), pie.transform));
+        Add<Common_Touch>(face).item = sweep;
+        sweep.objTouch = face;
+        sweep.state = Common_Item.State.disable;
+        sweep.stepNames = new[] { "刷1", "刷2" };
+        sweep.boneBrush = Armature(Obj("刷子", new Vector3(1, 0), pie.transform), ("刷1", 0.5f), ("刷2", 0.5f));
+        sweep.bonePie = Armature(Obj("派皮", new Vector3(0, -1), pie.transform));
+        sweep.mr = Add<MeshRenderer>(Obj("光泽", new Vector3(0, -1), pie.transform));
+
+        var manager = Add<MakePie_Manager>(Obj("MakePie_Manager"));
+        manager.objCheek = Hidden(Obj("提示图", new Vector3(0, 3)));
+        manager.prefApplePie = pie;
+        foreach (var (name, x, listen) in new[] { ("果酱", -5f, "MAKE_PIE_COMPLETED"), ("碎苹果", 5f, "MAKE_PIE_ADD_MINCE") })
+        {
+            var o = Obj(name, new Vector3(x, -3));
+            var creator = Touch(Add<MakePie_PrefCreator>(o), o, 2, 2);
+            creator.state = Common_Item.State.disable;
+            creator.listenEventType = listen;
+            creator.objCheek = manager.objCheek;
+            creator.objDest = crust;
+            creator.prefObj = Host.Prefab(Obj(name + "块"));
+            Add<MakePie_Item>(creator.prefObj);
+        }
+    }
+
+    static void Burger()
+    {
+        Common();
+        var manager = Add<FoldHamburge_Manager>(Obj("FoldHamburge_Manager"));
+        manager.listPoses = new System.Collections.Generic.List<Vector2> { new Vector2(-6, -2), new Vector2(-6, 0), new Vector2(-6, 2) };
+        manager.objFoods = new[] { "底面包", "肉饼", "顶面包" }.Select((name, i) =>
+        {
+            var layer = Obj(name);
+            Sprite(layer, name, i);
+            Touch(Add<FoldHamburge_Food>(layer), layer, 2, 0.8f);
+            var slot = Obj("槽" + (i + 1), new Vector3(4, i - 2));
+            Box(slot, 2, 0.6f, true);
+            return new FoldHamburgeData { objMain = layer, objSet = slot };
+        }).ToArray();
+    }
+
+    static void Iron()
+    {
+        Common();
+        LightIcon();
+        var cheek = Obj("铁板", new Vector3(0, 0, -1));
+        var item = Touch(Add<IronCheek_Cheek>(cheek), cheek, 6, 4);
+        item.mask = 1 << 10;
+        var animation = Add<UnityEngine.Animation>(cheek);
+        animation.AddClip(new AnimationClip("左移", 1));
+        animation.AddClip(new AnimationClip("抖动", 0.5f));
+        var surface = Obj("铁板面", default, cheek.transform);
+        surface.layer = 10;
+        Box(surface, 5, 3);
+        var handle = Obj("把手", new Vector3(-2.5f, 0), cheek.transform);
+        handle.layer = 10;
+        handle.tag = "禁区";
+        Box(handle, 1, 1);
+
+        var seal = Host.Prefab(Obj("铁印"));
+        var sealItem = Add<IronCheek_Seal>(seal);
+        sealItem.sr = Sprite(seal, "铁印", 3);
+        sealItem.animationSeal = Add<UnityEngine.Animation>(seal);
+        sealItem.animationSeal.AddClip(new AnimationClip("盖章", 0.5f));
+        sealItem.animationCheek = animation;
+        item.prefIron = seal;
+    }
+
+    static void Plating()
+    {
+        Common();
+        var dish = Add<Plating_Dish>(Obj("盘子", new Vector3(2, 0)));
+        dish.sr = Sprite(dish.gameObject, "盘子");
+        dish.plateType = new[] { "饺子", "烤菠萝" }.Select(d => new PlateTpye { dishName = d, plate = Art(d + "盘") }).ToArray();
+        Add<Plating_Manager>(Obj("Plating_Manager")).platingData = new[] { new PlatingCountData { dishName = "饺子", count = 2 }, new PlatingCountData { dishName = "烤菠萝", count = 1 } };
+        var line = Add<Plating_Line>(Obj("参考线", new Vector3(2, 0)));
+        line.showEventType = "SHOW_LINE";
+        line.closeEventType = "HIDE_LINE";
+        for (int i = 0; i < 2; i++)
+        {
+            var slot = Obj("位置" + (i + 1), new Vector3(1 + 2 * i, 0));
+            slot.layer = 11;
+            Box(slot, 1, 1, true);
+            var o = Obj("装饰" + (i + 1), new Vector3(-6, 2 - 3 * i));
+            var ornament = Touch(Add<Plating_Ornament>(o), o, 1, 1);
+            ornament.mask = 1 << 11;
+            ornament.touchDownEventType = "SHOW_LINE";
+            ornament.touchUpEventType = "HIDE_LINE";
+            ornament.setupEventType = "SETUP_ORNAMENT";
+            ornament.sr = Sprite(o, "装饰", 2);
+            ornament.spOrnaments = new[] { Art("花"), Art("叶子") };
+            ornament.animationSetup = Add<UnityEngine.Animation>(o);
+            ornament.animationSetup.AddClip(new AnimationClip("放下", 0.5f));
+        }
     }
 }

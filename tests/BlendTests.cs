@@ -27,14 +27,13 @@ public class BlendTests
         Play.Wait(0.5f);
         Assert.Equal(0.4f, Charge, 1);
 
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < 4; i++)
         {
             Play.Wait(1.5f);
             Host.Press(Blender);
             Play.Wait(3.5f);
             Host.Release();
         }
-        Play.Wait(1.5f);
         Assert.Equal(300, BeanBar);
         Assert.Equal(1, finished());
     }

@@ -160,6 +160,7 @@ namespace UnityEngine
     {
         public string name;
         public float length;
+        public AnimationClip() { }
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
     }
 
