@@ -145,9 +145,49 @@ public static class Scenes
 
     // ---- the title and the table ----
 
+    static Toggle Toggle(string name, Transform parent, bool isOn, UnityEngine.Object target, string method)
+    {
+        var toggle = Add<Toggle>(Obj(name, default, parent, typeof(RectTransform)));
+        toggle.isOn = isOn;
+        toggle.onValueChanged.AddPersistentListener(target, method);
+        return toggle;
+    }
+
+    /// <summary>The title's and the table's menus: settings and sound, language, rate, like and contact.</summary>
+    static void Menus()
+    {
+        var canvas = Obj("菜单栏", default, null, typeof(RectTransform));
+        var spread = Add<SpreadUI>(canvas);
+        var panel = Hidden(Obj("设置面板", default, canvas.transform, typeof(RectTransform)));
+        Set(spread, "_goMask", Hidden(Obj("遮罩", default, canvas.transform, typeof(RectTransform))));
+        Button("设置", canvas.transform, spread, "Show", panel, new Vector3(-8, 4.5f));
+        Button("关闭设置", panel.transform, spread, "Close", panel);
+        spread.togBGM = Toggle("音乐", panel.transform, true, spread, "OnClickBGM");
+        spread.togEffect = Toggle("音效", panel.transform, true, spread, "OnClickEffect");
+        spread.togVoice = Toggle("语音", panel.transform, true, spread, "OnClickVoice");
+
+        var language = Add<UI_LanguageMgr>(canvas);
+        Set(language, "_imgs", new[] { Add<Image>(Obj("标题文字", new Vector3(0, 3), canvas.transform, typeof(RectTransform))), Add<Image>(Obj("设置标题", default, panel.transform, typeof(RectTransform))) });
+        Set(language, "_togCN", Toggle("中文", panel.transform, false, language, "SetChinese"));
+        Set(language, "_togENG", Toggle("英文", panel.transform, false, language, "SetEnglish"));
+
+        var more = Add<UI_More>(canvas);
+        Button("更多游戏", canvas.transform, more, "GoToApp", "com.example.cooking");
+        Button("返回更多", canvas.transform, more, "Back");
+        var like = Add<UI_LikeUs>(canvas);
+        Button("点赞", canvas.transform, like, "LikeUs");
+        Button("不喜欢", canvas.transform, like, "DontLikeUs");
+        var contact = Add<UI_ContactUs>(canvas);
+        Button("发邮件", canvas.transform, contact, "SendEmail");
+        Button("发QQ", canvas.transform, contact, "SendQQ");
+        Button("返回联系", canvas.transform, contact, "Back");
+        panel.transform.localPosition = new Vector3(0, 1300);
+    }
+
     static void Title()
     {
         Common();
+        Menus();
         var creator = Add<Title_RoleCreator>(Obj("角色生成器"));
         creator.prefRoles = Roles.Select(name =>
         {
@@ -175,6 +215,7 @@ public static class Scenes
     static void Table()
     {
         Common();
+        Menus();
         var creator = Add<Restaurant_Creator>(Obj("Restaurant_Creator"));
         creator.roleData = Roles.Select(name =>
         {

@@ -300,7 +300,7 @@ namespace UnityEngine
     public class AndroidJavaObject
     {
         public void Call(string methodName, params object[] args) =>
-            Console.WriteLine($"[phone] {methodName}({string.Join(", ", args.Select(a => a is string[] s ? "[" + string.Join(", ", s.Select(x => $"\"{x}\"")) + "]" : $"\"{a}\""))})");
+            Console.WriteLine($"[phone] {methodName}({string.Join(", ", args.Select(a => $"\"{a}\""))})");
     }
 
     public class AndroidJavaClass : AndroidJavaObject
