@@ -36,7 +36,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public static Camera main => Engine.SceneComponents().OfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera" && c.gameObject.activeInHierarchy);
 
@@ -202,13 +201,10 @@ namespace UnityEngine
     {
         public List<AnimatorEvent> events = new List<AnimatorEvent>();
         [NonSerialized] readonly List<(AnimatorEvent e, float left)> due = new List<(AnimatorEvent, float)>();
-        [NonSerialized] readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         public void AddEvent(string parameter, int value, string message, float seconds) =>
             events.Add(new AnimatorEvent { parameter = parameter, value = value, message = message, seconds = seconds });
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
         public void SetInteger(string name, int value)
         {
-            ints[name] = value;
             due.RemoveAll(d => d.e.parameter == name);
             due.AddRange(events.Where(e => e.parameter == name && e.value == value).Select(e => (e, e.seconds)));
         }

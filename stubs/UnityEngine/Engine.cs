@@ -274,6 +274,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            Engine.pendingScene = null;
             foreach (var o in Engine.objects.Where(o => o.transform.parent == null).ToList()) o.persistent = false;
             foreach (var o in Engine.objects.ToList()) Engine.toDestroy.Add(o);
             Engine.EndOfFrame();
@@ -281,7 +282,6 @@ namespace UnityEngine
             Engine.coroutines.Clear();
             Engine.touching.Clear();
             Engine.scenes.Clear();
-            Engine.pendingScene = null;
             Engine.activeScene = "";
             Time.timeScale = 1;
             Input.held = false;

@@ -124,9 +124,7 @@ namespace UnityEngine
         internal int resumeFrame;
     }
 
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -150,8 +148,6 @@ namespace UnityEngine
                 value?.children.Add(this);
             }
         }
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public Vector3 localPosition { get => localPositionValue; set => localPositionValue = value; }
         public Vector3 localScale { get => localScaleValue; set => localScaleValue = value; }
@@ -170,13 +166,6 @@ namespace UnityEngine
                 Vector3 s = parent.lossyScale, d = value - parent.position;
                 localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
             }
-        }
-
-        public void SetParent(Transform newParent, bool worldPositionStays = true)
-        {
-            var world = position;
-            parent = newParent;
-            if (worldPositionStays) position = world;
         }
     }
 
