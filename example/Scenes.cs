@@ -78,10 +78,10 @@ public static class Scenes
     static UnityEngine.Sprite Art(string name, int w = 100, int h = 100) =>
         UnityEngine.Sprite.Create(new Texture2D(w, h) { name = name }, new Rect(0, 0, w, h), new Vector2(0.5f, 0.5f));
 
-    static SpriteRenderer Sprite(GameObject o, string art, int order = 0)
+    static SpriteRenderer Sprite(GameObject o, string art, int order = 0, int w = 100, int h = 100)
     {
         var sr = Add<SpriteRenderer>(o);
-        sr.sprite = Art(art);
+        sr.sprite = Art(art, w, h);
         sr.sortingOrder = order;
         return sr;
     }
@@ -528,8 +528,7 @@ public static class Scenes
         blender.prefCover = cover;
 
         var progress = Add<MakeBean_Progress>(Obj("豆沙进度", new Vector3(0, 4)));
-        progress.sr = Sprite(progress.gameObject, "豆沙进度");
-        progress.sr.sprite = Art("豆沙进度", 300, 30);
+        progress.sr = Sprite(progress.gameObject, "豆沙进度", 0, 300, 30);
         Add<UI_Charge>(Obj("充电", new Vector3(-6, 0), null, typeof(RectTransform))).img = Add<Image>(Obj("充电条", new Vector3(-6, 0), null, typeof(RectTransform)));
     }
 
@@ -551,8 +550,7 @@ public static class Scenes
         mincer.roundCount = 2;
 
         var progress = Add<Blender_Progress>(Obj("搅拌进度", new Vector3(0, 4)));
-        progress.sr = Sprite(progress.gameObject, "搅拌进度");
-        progress.sr.sprite = Art("搅拌进度", 300, 30);
+        progress.sr = Sprite(progress.gameObject, "搅拌进度", 0, 300, 30);
         Button("搅拌", null, progress, "AddProgress", null, new Vector3(6, -3));
     }
 

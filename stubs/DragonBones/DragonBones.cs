@@ -13,7 +13,6 @@ namespace DragonBones
     public class EventObject
     {
         public const string COMPLETE = "complete";
-        public string type;
         public AnimationState animationState;
     }
 
@@ -116,7 +115,7 @@ namespace DragonBones
             s.currentTime = s.totalTime;
             s.isPlaying = false;
             if (!listeners.TryGetValue(EventObject.COMPLETE, out var list)) return;
-            var e = new EventObject { type = EventObject.COMPLETE, animationState = s };
+            var e = new EventObject { animationState = s };
             foreach (var l in list.ToList()) l(EventObject.COMPLETE, e);
         }
     }

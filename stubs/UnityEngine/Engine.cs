@@ -48,9 +48,14 @@ namespace UnityEngine
         internal static void Send(MonoBehaviour b, string name, params object[] args)
         {
             var m = Find(b.GetType(), name, args.Length);
-            if (m == null) return;
-            try { m.Invoke(b, args); }
-            catch (TargetInvocationException e) { Debug.LogError($"{e.InnerException.GetType().Name} in {b.GetType().Name}.{name}: {e.InnerException.Message}\n{e.InnerException.StackTrace}"); }
+            if (m != null) Call(m, b, args);
+        }
+
+        // As in Unity, an exception in a script is logged and the frame goes on.
+        internal static void Call(MethodInfo m, object target, object[] args)
+        {
+            try { m.Invoke(target, args); }
+            catch (TargetInvocationException e) { Debug.LogError($"{e.InnerException.GetType().Name} in {target.GetType().Name}.{m.Name}: {e.InnerException.Message}\n{e.InnerException.StackTrace}"); }
         }
 
         internal static void Awake(MonoBehaviour b)

@@ -23,16 +23,16 @@ namespace UnityEngine.Events
         internal void Invoke(object dynamicArg)
         {
             if (Object.IsNull(target)) return;
+            MethodInfo Method(int count) => target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == count);
             var args = argument != null ? new[] { argument } : new object[0];
-            var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == args.Length);
+            var m = Method(args.Length);
             if (m == null && dynamicArg != null)
             {
                 args = new[] { dynamicArg };
-                m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == 1);
+                m = Method(1);
             }
             if (m == null) { Debug.LogError($"No method {methodName} on {target.GetType().Name}"); return; }
-            try { m.Invoke(target, args); }
-            catch (TargetInvocationException e) { Debug.LogError($"{e.InnerException.GetType().Name} in {target.GetType().Name}.{methodName}: {e.InnerException.Message}\n{e.InnerException.StackTrace}"); }
+            Engine.Call(m, target, args);
         }
     }
 
