@@ -551,7 +551,6 @@ public static class Scenes
 
         var progress = Add<Blender_Progress>(Obj("搅拌进度", new Vector3(0, 4)));
         progress.sr = Sprite(progress.gameObject, "搅拌进度", 0, 300, 30);
-        Button("搅拌", null, progress, "AddProgress", null, new Vector3(6, -3));
     }
 
     // ---- pie, burger, iron plate and plating ----

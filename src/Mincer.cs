@@ -3,7 +3,7 @@ using DragonBones;
 
 /// <summary>
 /// Crank the mincer by dragging around a circle; each full turn lowers roundCount, and reaching 0
-/// stops it.
+/// stops it and starts the blender.
 /// </summary>
 public class Mincer : Singleton<Mincer> {
     public UnityArmatureComponent boneBlender;
@@ -82,6 +82,8 @@ public class Mincer : Singleton<Mincer> {
                         if (roundCount <= 0)
                         {
                             mincerBone.animation.Stop(null);
+                            boneBlender.animation.Play("Blend");
+                            Singleton<Blender_Progress>.Instance.AddProgress();
                             mincerState = MincerState.idle;
                             return;
                         }

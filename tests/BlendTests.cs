@@ -123,25 +123,28 @@ public class BlendTests
     }
 
     [Fact]
-    public void TheStirButtonFillsTheBarOnceAndExplodingTakesTwoSecondsBack()
+    public void TheLastRoundOfTheCrankBlendsFillsTheBarAndLoadsTheIronPlate()
     {
         Play.Scene("绞肉", "汉堡");
         var finished = Play.Count("GAME_FINISHED");
         var bar = Host.Find("搅拌进度").GetComponent<SpriteRenderer>();
-        Host.Click("搅拌");
+        var blend = Host.Find("搅拌机").GetComponent<DragonBones.UnityArmatureComponent>().animation;
+        Play.Drag(new Vector2(-5, -2), new Vector2(2, 0));
         Play.Wait(1);
-        Blender_Progress.Instance.Explode();
-        Play.Wait(1.5f);
-        Assert.Equal(1, bar.sprite.rect.width);
-        Host.Click("搅拌");
+        Play.Stroke(1, Circle(new Vector2(0, 2), 1, 2, true));
         Play.Wait(5);
-        Blender_Progress.Instance.Explode();
-        Play.Wait(2.1f);
-        Assert.Equal(300 * 3f / 20, bar.sprite.rect.width, 0);
-        Host.Click("搅拌");
-        Play.Wait(17.1f);
+        Assert.Equal(1, bar.sprite.rect.width);
+        Assert.Null(blend.lastAnimationState);
+
+        Play.Stroke(1, Circle(new Vector2(0, 2), 1, 2, true));
+        Assert.True(blend.lastAnimationState.isPlaying);
+        Assert.Equal("Blend", blend.lastAnimationState.name);
+        Play.Wait(10);
+        Assert.InRange(bar.sprite.rect.width, 150, 200);
+        Play.Wait(10);
         Assert.Equal(300, bar.sprite.rect.width);
-        Play.Wait(1);
         Assert.Equal(1, finished());
+        Play.Wait(6);
+        Assert.Equal("铁板", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 }
