@@ -38,12 +38,13 @@ public class FoldHamburge_Food : Common_Item {
     public override void OnHitEnter(Collider2D collision)
     {
         // objHit stays null over a wrong slot, so dropping there counts as a miss.
-        objHit = Singleton<FoldHamburge_Manager>.Instance.IsRight(gameObject);
+        GameObject objSet = Singleton<FoldHamburge_Manager>.Instance.IsRight(gameObject);
+        if (collision.gameObject == objSet) objHit = objSet;
     }
 
     public override void OnHitExit(Collider2D collision)
     {
-        objHit = null;
+        if (collision.gameObject == objHit) objHit = null;
     }
 
     public override void TouchDown()

@@ -58,11 +58,17 @@ public class AssembleTests
         Play.Wait(2.5f);
         Assert.Equal(start, At(1));
         start = At(0);
-        Play.Drag(start, new Vector2(1, 3));
+        Play.Drag(start, new Vector2(4, -0.8f));
         Play.Wait(2.5f);
         Assert.Equal(start, At(0));
+        Play.Stroke(10, start, new Vector2(4, -1.6f), new Vector2(4, -0.8f));
+        Play.Wait(2.5f);
+        Assert.Equal(start, At(0));
+        Play.Stroke(10, start, new Vector2(4, -1), new Vector2(4, -2));
+        Play.Wait(0.5f);
+        Assert.Equal(new Vector2(4, -2), At(0));
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 1; i < 3; i++)
         {
             Play.Drag(At(i), new Vector2(4, i - 2.2f));
             Play.Wait(0.5f);
