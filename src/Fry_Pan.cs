@@ -82,6 +82,8 @@ public class Fry_Pan : MonoBehaviour
 
                 state = State.cook;
 
+                // Deactivated first so the gesture posts no more Pan_Press before it is gone.
+                objSender.SetActive(false);
                 DestroyObject(objSender);
 
                 Singleton<CameraScale>.Instance.RecoverScale();

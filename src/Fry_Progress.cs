@@ -86,10 +86,6 @@ public class Fry_Progress : Singleton<Fry_Progress>
         {
             FinishedCurPhase();
         }
-        else
-        {
-            UpdateCooking();
-        }
     }
 
     private void Update()

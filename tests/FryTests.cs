@@ -42,12 +42,13 @@ public class FryTests
         Assert.Equal(0, Fry_Progress.Instance.GetProgress());
     }
 
-    [Fact]
-    public void CookingThroughEveryPhaseClosesTheFireAndFinishes()
+    static DragonBones.Animation Pan => Host.Find("平底锅").GetComponent<UnityArmatureComponent>().animation;
+
+    /// <summary>Cooks through the first three phases, up to where the press gesture waits.</summary>
+    static void CookToThePress()
     {
         PutDumplingsIn();
-        var finished = Play.Count("GAME_FINISHED");
-        var pan = Host.Find("平底锅").GetComponent<UnityArmatureComponent>().animation;
+        var pan = Pan;
         Host.Click("OpenFire");
         Assert.True(Flame.isPlaying);
         Assert.Equal("Cook", pan.lastAnimationState.name);
@@ -67,6 +68,15 @@ public class FryTests
         Play.Stroke(8, new Vector2(0, -0.2f), new Vector2(0.8f, -1), new Vector2(0, -1.8f));
         Assert.Equal("Turn", pan.lastAnimationState.name);
         Play.Wait(3.2f);
+        Assert.Single(Host.All<Fry_Touch>());
+    }
+
+    [Fact]
+    public void CookingThroughEveryPhaseClosesTheFireAndFinishes()
+    {
+        CookToThePress();
+        var finished = Play.Count("GAME_FINISHED");
+        var pan = Pan;
         Host.Click("加火");
         Host.Press(new Vector2(0, -1));
         Play.Wait(2.1f);
@@ -79,6 +89,37 @@ public class FryTests
         Assert.False(Flame.isPlaying);
         Assert.Equal("Idle", pan.lastAnimationState.name);
         Assert.False(Host.All<AudioSource>().Single(s => s.clip?.name == "煎").isPlaying);
+    }
+
+    [Fact]
+    public void APressDoneBeforeTheFireIsRightIsNotMadeAgainAndTheFireFinishesThePhase()
+    {
+        CookToThePress();
+        var finished = Play.Count("GAME_FINISHED");
+        Host.Press(new Vector2(0, -1));
+        Play.Wait(2.1f);
+        Host.Release();
+        Play.Wait(1);
+        Assert.Empty(Host.All<Fry_Touch>());
+        Assert.Equal(0, finished());
+        Host.Click("加火");
+        Play.Wait(2.1f);
+        Assert.Equal(1, finished());
+    }
+
+    [Fact]
+    public void APressHeldPastItsEndLeavesThePanCookingAndMovesOnOnce()
+    {
+        CookToThePress();
+        var next = Play.Count("Fry_NextPhase");
+        float size = Camera.main.orthographicSize;
+        Host.Press(new Vector2(0, -1));
+        Play.Wait(3.5f);
+        Assert.Equal("Cook", Pan.lastAnimationState.name);
+        Assert.Equal(size, Camera.main.orthographicSize);
+        Play.Wait(1);
+        Assert.Equal(1, next());
+        Host.Release();
     }
 
     [Fact]
