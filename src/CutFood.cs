@@ -418,7 +418,8 @@ public class CutFood : MonoBehaviour {
 
     /// <summary>
     /// Re-bases the grab offset so the next move has no jump; if the pointer is no longer over the
-    /// touched object, the drag ends and a new press is needed.
+    /// touched object, the drag ends and a new press is needed (during the finishing animation,
+    /// cutOverWait, so the press does not restart cutting).
     /// </summary>
     public void IsOutControlArea()
     {
@@ -431,13 +432,13 @@ public class CutFood : MonoBehaviour {
             if (hit.collider.gameObject != objTouch)
             {
                 lastCutPos = Vector2.zero;
-                cutState = CutState.wait;
+                cutState = cutState == CutState.cutOver ? CutState.cutOverWait : CutState.wait;
             }
         }
         else
         {
             lastCutPos = Vector2.zero;
-            cutState = CutState.wait;
+            cutState = cutState == CutState.cutOver ? CutState.cutOverWait : CutState.wait;
         }
 
     }

@@ -62,6 +62,18 @@ public class CutTests
     }
 
     [Fact]
+    public void GoingBackOffTheKnifeWhileTheCutFinishesAndPressingAgainLetsItFinish()
+    {
+        Play.Scene("切菜", "饺子");
+        Play.Wait(0.6f);
+        Play.Stroke(3, new Vector2(0, 2.5f), new Vector2(0, -0.5f), new Vector2(3, 3));
+        Play.Tap(new Vector2(0, -1));
+        Assert.Equal("切完0", Food().name);
+        Play.Wait(0.6f);
+        Assert.False(Host.Find("刀").activeSelf);
+    }
+
+    [Fact]
     public void PastTheCutRangeTheKnifeAddsNoLength()
     {
         Play.Scene("切菜", "饺子");
