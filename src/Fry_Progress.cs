@@ -140,6 +140,8 @@ public class Fry_Progress : Singleton<Fry_Progress>
                     }
                 }
 
+                // Set before the check, so a fire that is already right can move the state on.
+                state = State.wait;
                 // 检查火力大小
                 FireSize(Singleton<Fry_FireProgress>.Instance.GetFireSize());
 
@@ -150,8 +152,6 @@ public class Fry_Progress : Singleton<Fry_Progress>
                     Debug.Log("创建" + data.prefSoy.name);
                     var go = Instantiate(data.prefSoy);
                 }
-
-                state = State.wait;
             }
         }
         else

@@ -123,6 +123,19 @@ public class FryTests
     }
 
     [Fact]
+    public void APhaseReachedWithItsFireAlreadyRightFinishesAndCookingGoesOn()
+    {
+        PutDumplingsIn();
+        Fry_Progress.Instance.phaseData[0].fireSize = 3;
+        var done = Play.Count("Fry_PhaseFinished");
+        Host.Click("OpenFire");
+        Play.Wait(2.1f);
+        Assert.Equal(1, done());
+        Play.Wait(2.1f);
+        Assert.NotNull(Host.Find("翻动(Clone)"));
+    }
+
+    [Fact]
     public void FireChangesOnlyWhileAPhaseWaitsForItAndStaysWithinItsRange()
     {
         PutDumplingsIn();
