@@ -112,8 +112,8 @@ public class Roast_Touch : Common_Item {
 			}
 		}
 		startPos = newPos;
-		// This check also runs on the completing frame and turns wait back into idle.
-		if(Input.GetMouseButtonUp(0)){
+		// Only a touch goes back to idle on release; a phase completed on this frame keeps its wait.
+		if(state == State.touch && Input.GetMouseButtonUp(0)){
 			state = State.idle;
 		}
 	}

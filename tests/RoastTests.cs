@@ -45,7 +45,13 @@ public class RoastTests
         Play.Wait(1.1f);
         Assert.True(Host.Find("箭头提示").activeSelf);
 
-        Play.Drag(new Vector2(3, 1.5f), new Vector2(3, 4));
+        Host.Press(new Vector2(3, 1.5f));
+        Host.Frame();
+        Host.Move(new Vector2(3, 4));
+        Host.Release();
+        Host.Frame();
+        Play.Tap(new Vector2(3, 2));
+        Assert.Equal(Common_Item.State.wait, Host.Find("手").GetComponent<Roast_Touch>().state);
         Play.Wait(0.7f);
         Assert.Equal(0, closed());
         Play.Wait(0.4f);
