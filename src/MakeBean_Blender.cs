@@ -90,7 +90,7 @@ public class MakeBean_Blender: Common_Item {
 		float value = curCharge/maxCharge;
 		// The curAnimationName checks ensure each animation starts once per band instead of
 		// restarting every frame.
-		if(value< 0.2f && curAnimationName != "Shake1"){
+		if(value > 0 && value< 0.2f && curAnimationName != "Shake1"){
 			curAnimationName = "Shake1";
 			bone.animation.Play("Shake1",0);
 			_tipBone.animation.Play("Press");

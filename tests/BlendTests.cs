@@ -68,6 +68,7 @@ public class BlendTests
         Assert.Equal(new Vector2(4, -2), (Vector2)Host.Find("盖子(Clone)").transform.position);
 
         Play.Drag(new Vector2(4, -2), Blender);
+        Host.Frame();
         Assert.Null(Host.Find("盖子(Clone)"));
         Assert.Equal("Idle1", Shake);
         Host.Press(Blender);
