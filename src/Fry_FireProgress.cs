@@ -41,6 +41,11 @@ public class Fry_FireProgress : Singleton<Fry_FireProgress>
             return;
         }
 
+        if (fireSize >= maxFireSize)
+        {
+            return;
+        }
+
         fireSize++;
         fireSize = fireSize > maxFireSize ? maxFireSize : fireSize;
         ShowFireSize();
@@ -59,6 +64,11 @@ public class Fry_FireProgress : Singleton<Fry_FireProgress>
         }
 
         if (!Singleton<Fry_Progress>.Instance.IsNeedChangeFire())
+        {
+            return;
+        }
+
+        if (fireSize <= 0)
         {
             return;
         }

@@ -147,11 +147,11 @@ public class FryTests
         for (int i = 0; i < 3; i++) Host.Click("加火");
         Assert.Equal(5, Fire.GetFireSize());
         Assert.Equal(5, Flames);
-        Assert.Equal(2.5f, Flame.shape.radius);
+        Assert.Equal(2, Flame.shape.radius);
         for (int i = 0; i < 3; i++) Host.Click("减火");
         Assert.Equal(2, Fire.GetFireSize());
         Assert.Equal(2, Flames);
-        Assert.Equal(1, Flame.shape.radius);
+        Assert.Equal(0.5f, Flame.shape.radius);
 
         Host.Click("减火");
         Play.Wait(2.1f);
