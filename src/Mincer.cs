@@ -96,10 +96,10 @@ public class Mincer : Singleton<Mincer> {
                 }
             }
             lastAngle = angle;
+        }
 
-            if (Input.GetMouseButtonUp(0)){
-                boneBlender.animation.Stop(null);
-            }
+        if (Input.GetMouseButtonUp(0)){
+            boneBlender.animation.Stop(null);
         }
     }
 
