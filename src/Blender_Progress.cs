@@ -28,6 +28,7 @@ public class Blender_Progress : Singleton<Blender_Progress> {
     private float destTime=0;
     private State state=State.wait;
     public SpriteRenderer sr;
+    private Sprite createdSprite;
     private enum State{
         wait,
         work,
@@ -99,6 +100,9 @@ public class Blender_Progress : Singleton<Blender_Progress> {
         // Pivot on the left edge so the bar grows to the right. The texture is read from the
         // current sprite, so it must come from the full image.
         Sprite newSprite = Sprite.Create(tex, new Rect(0, 0, newWidth, newHeight), new Vector2(0f, 0.5f));
+        // The sprite made last time is destroyed; the first one, from the scene, is kept.
+        Destroy(createdSprite);
+        createdSprite = newSprite;
         spriteRenderer.sprite = newSprite;
     }
 

@@ -40,6 +40,7 @@ public class Fry_Progress : Singleton<Fry_Progress>
     private State state;
     private float curProgress;
     private int index;
+    private Sprite createdSprite;
 
     void Awake()
     {
@@ -289,6 +290,9 @@ public class Fry_Progress : Singleton<Fry_Progress>
         Sprite sprite = Sprite.Create(tex, new Rect(0, 0, x, y), new Vector2(0.5f, 0.5f));
 
         // 替换
+        // The sprite made last time is destroyed; the first one, from the scene, is kept.
+        Destroy(createdSprite);
+        createdSprite = sprite;
         img.sprite = sprite;
 
         img.SetNativeSize();

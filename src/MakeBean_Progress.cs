@@ -12,6 +12,7 @@ public class MakeBean_Progress : Singleton<MakeBean_Progress> {
 	private float destTime;
 	private bool finished;
 	private bool explode;
+	private Sprite createdSprite;
 	// Use this for initialization
 	void Start () {
 		SetValue(0,1);
@@ -64,6 +65,9 @@ public class MakeBean_Progress : Singleton<MakeBean_Progress> {
 		
 		//创建新的精灵
 		Sprite newSprite = Sprite.Create(tex,new Rect(0,0,width,height),new Vector2(0,0.5f));
+		// The sprite made last time is destroyed; the first one, from the scene, is kept.
+		Destroy(createdSprite);
+		createdSprite = newSprite;
 		sr.sprite = newSprite;
 	}
 

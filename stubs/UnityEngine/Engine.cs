@@ -89,7 +89,7 @@ namespace UnityEngine
                 objects.Remove(g);
                 return;
             }
-            var comp = (Component)o;
+            if (!(o is Component comp)) { o.destroyed = true; return; }
             if (comp is MonoBehaviour b && b.awoken) Send(b, "OnDestroy");
             comp.destroyed = true;
             coroutines.RemoveAll(c => c.owner == comp);
