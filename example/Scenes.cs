@@ -644,7 +644,7 @@ public static class Scenes
         Common();
         var dish = Add<Plating_Dish>(Obj("盘子", new Vector3(2, 0)));
         dish.sr = Sprite(dish.gameObject, "盘子");
-        dish.plateType = new[] { "饺子", "烤菠萝" }.Select(d => new PlateTpye { dishName = d, plate = Art(d + "盘") }).ToArray();
+        dish.plateType = new[] { "饺子", "烤菠萝" }.Select(d => new PlateType { dishName = d, plate = Art(d + "盘") }).ToArray();
         Add<Plating_Manager>(Obj("Plating_Manager")).platingData = new[] { new PlatingCountData { dishName = "饺子", count = 2 }, new PlatingCountData { dishName = "烤菠萝", count = 1 } };
         var line = Add<Plating_Line>(Obj("参考线", new Vector3(2, 0)));
         line.showEventType = "SHOW_LINE";

@@ -5,7 +5,7 @@ using UnityEngine;
 /// 盘子类型
 /// </summary>
 [System.Serializable]
-public class PlateTpye {
+public class PlateType {
     /// <summary>
     /// 菜名
     /// </summary>
@@ -24,7 +24,7 @@ public class Plating_Dish : MonoBehaviour {
     /// <summary>
     /// 盘子类型
     /// </summary>
-    public PlateTpye[] plateType;
+    public PlateType[] plateType;
     /// <summary>
     /// SpriteRenderer的组件
     /// </summary>
@@ -34,7 +34,7 @@ public class Plating_Dish : MonoBehaviour {
     {
         // 获取选择的菜名
         GameData gameData = Singleton<DataManager>.Instance.GetGameData();
-        foreach (PlateTpye pt in plateType)
+        foreach (PlateType pt in plateType)
         {
             if (pt.dishName == gameData.selectDishName)
             {
