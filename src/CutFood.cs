@@ -152,11 +152,11 @@ public class CutFood : MonoBehaviour {
                 pos.x = curCutPos.x - disToObjTouch.x;
                 objWith.transform.position = pos;
 
-                Vector2 posKife = curCutPhaseData.knifePos + (Vector2)transform.position;
+                Vector2 posKnife = curCutPhaseData.knifePos + (Vector2)transform.position;
 
                 // Past cutRange from the knife's start the offset is re-based, which pins the
                 // knife at the pointer and adds no length until it comes back inside the range.
-                if (Mathf.Abs((pos - posKife).x) >= curCutPhaseData.cutRange)
+                if (Mathf.Abs((pos - posKnife).x) >= curCutPhaseData.cutRange)
                 {
                     disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
                 }
@@ -171,9 +171,9 @@ public class CutFood : MonoBehaviour {
                 pos1.y = curCutPos.y - disToObjTouch.y;
                 objWith.transform.position = pos1;
 
-                Vector2 posKife1 = curCutPhaseData.knifePos + (Vector2)transform.position;
+                Vector2 posKnife1 = curCutPhaseData.knifePos + (Vector2)transform.position;
 
-                if (Mathf.Abs((pos1 - posKife1).y) >= curCutPhaseData.cutRange)
+                if (Mathf.Abs((pos1 - posKnife1).y) >= curCutPhaseData.cutRange)
                 {
                     disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
                 }
@@ -332,9 +332,9 @@ public class CutFood : MonoBehaviour {
                 pos.x = curCutPos.x - disToObjTouch.x;
                 objWith.transform.position = pos;
 
-                Vector2 posKife = curCutPhaseData.knifePos + (Vector2)transform.position;
+                Vector2 posKnife = curCutPhaseData.knifePos + (Vector2)transform.position;
 
-                if (Mathf.Abs((pos - posKife).x) >= curCutPhaseData.cutRange)
+                if (Mathf.Abs((pos - posKnife).x) >= curCutPhaseData.cutRange)
                 {
                     disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
                 }
@@ -345,9 +345,9 @@ public class CutFood : MonoBehaviour {
                 pos1.y = curCutPos.y - disToObjTouch.y;
                 objWith.transform.position = pos1;
 
-                Vector2 posKife1 = curCutPhaseData.knifePos + (Vector2)transform.position;
+                Vector2 posKnife1 = curCutPhaseData.knifePos + (Vector2)transform.position;
 
-                if (Mathf.Abs((pos1 - posKife1).y) >= curCutPhaseData.cutRange)
+                if (Mathf.Abs((pos1 - posKnife1).y) >= curCutPhaseData.cutRange)
                 {
                     disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
                 }

@@ -10,7 +10,7 @@ public class Fry_OpenFire : MonoBehaviour
         MyNotificationCenter.GetInstance().RegisterObserver("CLOSE_FIRE", CloseFire);
 
         MyNotificationCenter.GetInstance().RegisterObserver("ADD_FIRE", AddFire);
-        MyNotificationCenter.GetInstance().RegisterObserver("REDUCE_FIRE", RecudeFire);
+        MyNotificationCenter.GetInstance().RegisterObserver("REDUCE_FIRE", ReduceFire);
 
         shapeModule = GetComponent<ParticleSystem>().shape;
     }
@@ -21,7 +21,7 @@ public class Fry_OpenFire : MonoBehaviour
         MyNotificationCenter.GetInstance().RemoveObserver("CLOSE_FIRE", CloseFire);
 
         MyNotificationCenter.GetInstance().RemoveObserver("ADD_FIRE", AddFire);
-        MyNotificationCenter.GetInstance().RemoveObserver("REDUCE_FIRE", RecudeFire);
+        MyNotificationCenter.GetInstance().RemoveObserver("REDUCE_FIRE", ReduceFire);
     }
 
     void OpenFire(NotifyEvent evt)
@@ -39,7 +39,7 @@ public class Fry_OpenFire : MonoBehaviour
         shapeModule.radius += 0.5f;
     }
 
-    void RecudeFire(NotifyEvent evt)
+    void ReduceFire(NotifyEvent evt)
     {
         shapeModule.radius -= 0.5f;
     }

@@ -11,12 +11,12 @@ public class MakePie_Item : MonoBehaviour {
 
     void Awake()
     {
-        MyNotificationCenter.GetInstance().RegisterObserver("MAKE_PIE_START", new EventListenerDelegate(Destory));
+        MyNotificationCenter.GetInstance().RegisterObserver("MAKE_PIE_START", new EventListenerDelegate(Destroy));
     }
 
     void OnDestroy()
     {
-        MyNotificationCenter.GetInstance().RemoveObserver("MAKE_PIE_START", new EventListenerDelegate(Destory));
+        MyNotificationCenter.GetInstance().RemoveObserver("MAKE_PIE_START", new EventListenerDelegate(Destroy));
     }
 
     // Use this for initialization
@@ -49,7 +49,7 @@ public class MakePie_Item : MonoBehaviour {
         
 	}
 
-    private void Destory(NotifyEvent evt)
+    private void Destroy(NotifyEvent evt)
     {
         DestroyObject(gameObject);
     }
