@@ -89,13 +89,13 @@ public class FoldHamburge_Food : Common_Item {
 
     public override void UpdateWait()
     {
-        Vector2 a=transform.position;
+        Vector2 curPos=transform.position;
         // UpdateWait is reached only after a drop on a hit, so objHit is set at this point.
-        Vector2 b=objHit.transform.position;
-        transform.position = Vector2.MoveTowards(a, b, Time.deltaTime * 5);
+        Vector2 destPos=objHit.transform.position;
+        transform.position = Vector2.MoveTowards(curPos, destPos, Time.deltaTime * 5);
         // Distance is measured before the move, so snapping happens one frame after the layer
         // arrives.
-        if ((a - b).magnitude <= 0.01f)
+        if ((curPos - destPos).magnitude <= 0.01f)
         {
             isSign = false;
             transform.position = objHit.transform.position;

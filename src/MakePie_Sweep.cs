@@ -54,15 +54,15 @@ public class MakePie_Sweep : Common_Item
 
     public override void UpdateWait()
     {
-        Color mm = mr.material.color;
-        mm.a += alphaSpeed * Time.deltaTime;
+        Color color = mr.material.color;
+        color.a += alphaSpeed * Time.deltaTime;
 
-        mm.a = mm.a >= destAlpha ? destAlpha : mm.a;
-        mr.material.color = mm;
+        color.a = color.a >= destAlpha ? destAlpha : color.a;
+        mr.material.color = color;
 
         // Each step ends when alpha reaches its target; after the last step the pie shines and its
         // parent is destroyed after 1 s.
-        if (mm.a >= destAlpha)
+        if (color.a >= destAlpha)
         {
             index++;
             state = State.idle;
@@ -87,14 +87,14 @@ public class MakePie_Sweep : Common_Item
     public override void TouchDown()
     {
         base.TouchDown();
-        DragonBones.AnimationState state = boneBrush.animation.Play(stepNames[index], 1);
+        DragonBones.AnimationState animState = boneBrush.animation.Play(stepNames[index], 1);
         
         // With 4 steps, step index 1 aims for alpha 0.5, and the speed reaches each 0.25 share in
         // exactly the brush clip's length.
         destAlpha = 1.0f / stepNames.Length * (index + 1);
-        alphaSpeed = 1.0f / stepNames.Length / state.totalTime;
+        alphaSpeed = 1.0f / stepNames.Length / animState.totalTime;
 
-        this.state = State.wait;
+        state = State.wait;
 
         Singleton<Tips_Touch>.Instance.Close();
     }

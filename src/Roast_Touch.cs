@@ -65,15 +65,15 @@ public class Roast_Touch : Common_Item {
 					Vector2 touchDir = newPos - (Vector2)transform.position;
 					// Signed angle in radians, the same as Atan2; clockwise motion lowers the
 					// angle within one half-plane.
-					float startDis = Mathf.Acos(startDir.x/startDir.magnitude);
-					startDis = startDir.y <0 ? -startDis : startDis;
-					float touchDis = Mathf.Acos(touchDir.x/touchDir.magnitude);
-					touchDis = touchDir.y <0 ? -touchDis : touchDis;
+					float startAngle = Mathf.Acos(startDir.x/startDir.magnitude);
+					startAngle = startDir.y <0 ? -startAngle : startAngle;
+					float touchAngle = Mathf.Acos(touchDir.x/touchDir.magnitude);
+					touchAngle = touchDir.y <0 ? -touchAngle : touchAngle;
 					// Motion that crosses the x axis is not counted.
-					if(startDis>0 && touchDis>0 && touchDis<startDis){
-						curLength += Mathf.Abs(startDis - touchDis);
-					}else if(startDis<0 && touchDis<0 && touchDis<startDis){
-						curLength += Mathf.Abs(startDis - touchDis);
+					if(startAngle>0 && touchAngle>0 && touchAngle<startAngle){
+						curLength += Mathf.Abs(startAngle - touchAngle);
+					}else if(startAngle<0 && touchAngle<0 && touchAngle<startAngle){
+						curLength += Mathf.Abs(startAngle - touchAngle);
 					}
 
 				break;

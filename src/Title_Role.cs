@@ -18,7 +18,7 @@ public class Title_Role:MonoBehaviour {
 	
 	public float walkSpeed = 5f;
 	
-	private int walkDt = 1;
+	private int walkDir = 1;
 	private State state;
 	private bool isAble = true;
 
@@ -35,15 +35,15 @@ public class Title_Role:MonoBehaviour {
 	void Start () {
 		
 		// -1 or +1 picks the walk direction; sorting orders and scale are flipped to match.
-		walkDt = Random.Range(0,2) == 0 ? -1 : 1;
+		walkDir = Random.Range(0,2) == 0 ? -1 : 1;
 		//根据方向设置角色朝向
 		Vector3 scale = transform.localScale;
 		// Negating x makes the sprite face the walk direction; the art faces left at positive
 		// scale.
-		scale.x = -walkDt * Mathf.Abs(scale.x);
+		scale.x = -walkDir * Mathf.Abs(scale.x);
 		transform.localScale = scale;
 		//根据方向设置生成位置
-		Vector2 curPos = new Vector2(baseCreatePos.x * -walkDt,baseCreatePos.y);
+		Vector2 curPos = new Vector2(baseCreatePos.x * -walkDir,baseCreatePos.y);
 		transform.position = curPos;
 		boneWalkBack.gameObject.SetActive(false);
 		
@@ -74,7 +74,7 @@ public class Title_Role:MonoBehaviour {
 	private void UpdateWalk(){
 
 		Vector2 curPos = transform.position;
-		curPos.x += walkSpeed * walkDt * Time.deltaTime;
+		curPos.x += walkSpeed * walkDir * Time.deltaTime;
 		transform.position = curPos;
 		
 		if(Input.GetMouseButtonDown(0)){
@@ -97,8 +97,8 @@ public class Title_Role:MonoBehaviour {
 					//修改朝向以适应destPos
 					Vector2 destDir = destPos - curPos;
 					Vector3 theScale = transform.localScale;
-					walkDt = destDir.x < 0 ? -1 : 1;
-					theScale.x = -walkDt * Mathf.Abs(theScale.x);
+					walkDir = destDir.x < 0 ? -1 : 1;
+					theScale.x = -walkDir * Mathf.Abs(theScale.x);
 					transform.localScale = theScale;
 					
 					state = State.walkToDest;
