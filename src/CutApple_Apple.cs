@@ -8,7 +8,7 @@ public class CutApple_Apple : MonoBehaviour {
     public GameObject[] prefApples;
 	// Use this for initialization
 	void Start () {
-        GameObject obj = GameObject.Instantiate(prefApples[Random.Range(0, prefApples.Length)]);
+        GameObject.Instantiate(prefApples[Random.Range(0, prefApples.Length)]);
         DestroyObject(gameObject);
 	}
 	

@@ -151,7 +151,7 @@ public class Fry_Progress : Singleton<Fry_Progress>
                 if (data.prefSoy != null)
                 {
                     Debug.Log("创建" + data.prefSoy.name);
-                    var go = Instantiate(data.prefSoy);
+                    Instantiate(data.prefSoy);
                 }
             }
         }
@@ -231,7 +231,7 @@ public class Fry_Progress : Singleton<Fry_Progress>
 
     public bool IsWait()
     {
-        return state == State.wait ? true : false;
+        return state == State.wait;
     }
 
     public bool IsNeedChangeFire()

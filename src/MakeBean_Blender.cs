@@ -112,7 +112,7 @@ public class MakeBean_Blender: Common_Item {
 			Singleton<MakeBean_Progress>.Instance.Explode();
 			// The cover is spawned only after the explode animation finishes playing.
 			Singleton<WaitToDoSomething>.Instance.DoThis(animState.totalTime,()=>{
-				GameObject obj = Instantiate(prefCover);
+				Instantiate(prefCover);
 			});
 		}else if(value <=0 && curAnimationName != "Idle1"){
 			curAnimationName = "Idle1";

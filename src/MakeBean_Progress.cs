@@ -48,7 +48,6 @@ public class MakeBean_Progress : Singleton<MakeBean_Progress> {
 			Debug.Log("完成");
 			finished = true;
 			Singleton<AudioManager>.Instance.StopEffect("搅拌器工作2");
-			GameData gameData = Singleton<DataManager>.Instance.GetGameData();
 			MyNotificationCenter.GetInstance().PostNotification(new NotifyEvent("GAME_FINISHED",this.gameObject));
 		}
 	}

@@ -37,7 +37,7 @@ public class MakePie_Manager : MonoBehaviour {
         if (foodCount % 2 == 0)
         {
             objCheek.SetActive(false);
-            GameObject obj = GameObject.Instantiate(prefApplePie);
+            GameObject.Instantiate(prefApplePie);
             MyNotificationCenter.GetInstance().PostNotification(new NotifyEvent("MAKE_PIE_START", gameObject));
         }
         else

@@ -30,7 +30,7 @@ public class Restaurant_Creator : MonoBehaviour
         {
             if (roleData[i].roleName == curGameData.roleName)
             {
-                GameObject objRole = Instantiate(roleData[i].prefObj);
+                Instantiate(roleData[i].prefObj);
                 break;
             }
         }
@@ -49,7 +49,7 @@ public class Restaurant_Creator : MonoBehaviour
                 {
                     if (foodData[i].dishName == curGameData.selectDishName)
                     {
-                        GameObject objRole = Instantiate(foodData[i].prefObj);
+                        Instantiate(foodData[i].prefObj);
                         MyNotificationCenter.GetInstance().PostNotification(new NotifyEvent("Wait_Eat", gameObject));
                         break;
                     }

@@ -24,7 +24,6 @@ public class Roast_Touch : Common_Item {
 	void Start () {
 		originPos = transform.position;
 		state = State.idle;
-		TouchPhaseData data = touchPhaseData[index];
 		Singleton<Tips_Touch>.Instance.Show(touchPhaseData[index].touchPos,touchPhaseData[index].type);   
 	}
 
