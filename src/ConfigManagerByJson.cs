@@ -21,7 +21,7 @@ public static class ConfigManagerByJson
         try
         {
             TextAsset stream = (TextAsset)Resources.Load(jsonPath, typeof(TextAsset));
-            data = UnityEngine.JsonUtility.FromJson<T>(stream.text);
+            data = JsonUtility.FromJson<T>(stream.text);
         }
         catch
         {

@@ -110,7 +110,7 @@ public class CutFood : MonoBehaviour {
                             Debug.Log("点中" + objWith.gameObject.name);
                             objTouch = objWith;
 
-                            disToObjTouch = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - (Vector2)objTouch.transform.position;
+                            disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
                             cutState = cutState == CutState.cutOverWait ? CutState.cutOver : CutState.cutting;
                         }
                         break;
@@ -120,7 +120,7 @@ public class CutFood : MonoBehaviour {
                             Debug.Log("点中" + food.gameObject.name);
                             objTouch = food.gameObject;
 
-                            disToObjTouch = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - (Vector2)objTouch.transform.position;
+                            disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
                             cutState = cutState == CutState.cutOverWait ? CutState.cutOver : CutState.cutting;
                         }
                         break;
@@ -423,7 +423,7 @@ public class CutFood : MonoBehaviour {
     /// </summary>
     public void IsOutControlArea()
     {
-        disToObjTouch = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - (Vector2)objTouch.transform.position;
+        disToObjTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition) - objTouch.transform.position;
 
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction);
@@ -497,7 +497,7 @@ public class CutFood : MonoBehaviour {
             case CutDirection.unlimited:
                 // The click hint is drawn 2 units left of the knife, on the side where unlimited
                 // mode reads input.
-                pos = curCutPhaseData.knifePos + (Vector2)transform.position + (Vector2)Vector2.left * 2;
+                pos = curCutPhaseData.knifePos + (Vector2)transform.position + Vector2.left * 2;
                 Singleton<Tips_Touch>.Instance.ShowClick(pos);
                 break;
         }

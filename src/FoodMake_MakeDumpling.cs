@@ -128,7 +128,7 @@ public class FoodMake_MakeDumpling : Common_Item {
     {
         switch (type)
         {
-            case DragonBones.EventObject.COMPLETE:
+            case EventObject.COMPLETE:
                 boneFood.RemoveEventListener(EventObject.COMPLETE, MakeOnceDumpling);
                 if (makeTimes >= phaseData.Length)
                 {

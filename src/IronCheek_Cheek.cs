@@ -29,7 +29,7 @@ public class IronCheek_Cheek: Common_Item {
 		Singleton<Tips_Touch>.Instance.Close();
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		// Uses a short ray of length 1 filtered by mask; hits tagged 禁区 are rejected.
-		RaycastHit2D hit = Physics2D.Raycast(ray.origin,ray.direction,1,(int)mask);
+		RaycastHit2D hit = Physics2D.Raycast(ray.origin,ray.direction,1,mask);
 		if(hit&&hit.collider.tag!="禁区"){
 			Debug.Log(hit.collider.gameObject);
 			//生成铁板

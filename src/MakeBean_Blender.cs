@@ -23,7 +23,7 @@ public class MakeBean_Blender: Common_Item {
 	void Start () {
 		originPos = transform.position;
 		Idle();
-		Singleton<Tips_Touch>.Instance.ShowHoldPressFinger((Vector2)objTouch.transform.position);   
+		Singleton<Tips_Touch>.Instance.ShowHoldPressFinger(objTouch.transform.position);   
 	}
 	void OnDestroy(){
 		MyNotificationCenter.GetInstance().RemoveObserver("GAME_FINISHED",Disable);

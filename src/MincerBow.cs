@@ -48,7 +48,7 @@ public class MincerBow : MonoBehaviour {
             RaycastHit2D hit = Physics2D.Raycast(ray2d.origin, ray2d.direction);
             // Only the first collider on the ray counts, so something in front of the bowl blocks
             // the pick.
-            if ((bool)hit)
+            if (hit)
             {
                 if (hit.collider.gameObject == gameObject)
                 {
