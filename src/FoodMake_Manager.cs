@@ -14,10 +14,6 @@ public class FoodMake_Notify
 /// Has no behaviour of its own.
 /// </summary>
 public class FoodMake_Manager : MonoBehaviour {
-    
-    public FoodMake_Manager()
-    {
-    }
 
     void Start () {
     }
