@@ -47,7 +47,6 @@ public class Fry_FireProgress : Singleton<Fry_FireProgress>
         }
 
         fireSize++;
-        fireSize = fireSize > maxFireSize ? maxFireSize : fireSize;
         ShowFireSize();
         Singleton<Fry_Progress>.Instance.FireSize(fireSize);
 
@@ -74,7 +73,6 @@ public class Fry_FireProgress : Singleton<Fry_FireProgress>
         }
 
         fireSize--;
-        fireSize = fireSize <= 0 ? 0 : fireSize;
         ShowFireSize();
         Singleton<Fry_Progress>.Instance.FireSize(fireSize);
 
